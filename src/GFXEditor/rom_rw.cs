@@ -565,6 +565,7 @@ namespace GFXeditor
             if (Project.bExpanded)
             {
                 MessageBox.Show("拡張ROMのInterleave書出しはサポートされていません。", "保存", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                return;
             }
             ChecksumCorrect();
             byte[] ROM_Interleaved = new byte[Project.ROM_SIZE_NO_HEADER];
@@ -585,6 +586,7 @@ namespace GFXeditor
             if (Project.bExpanded)
             {
                 MessageBox.Show("拡張ROMのInterleave書出しはサポートされていません。", "保存", MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1);
+                return;
             }
             ChecksumCorrect();
             byte[] ROM_Interleaved = new byte[Project.ROM_SIZE_NO_HEADER];

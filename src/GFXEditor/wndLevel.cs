@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using GE.Visualisation;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Content;
 using GFXEditor.Level;
 using System.Reflection.Emit;
 using System.Reflection;
@@ -169,7 +168,14 @@ namespace GFXEditor
             AssemblyBuilder assemblyBuilder = appDomain.DefineDynamicAssembly(assemblyName, AssemblyBuilderAccess.Run);
             ModuleBuilder moduleBuilder = assemblyBuilder.DefineDynamicModule("GameEntities");
 
-            var allFiles = Directory.GetFiles("C:\\Users\\Quanevia\\Documents\\Visual Studio 2010\\Projects\\Vegapunk\\Vegapunk\\Vegapunk\\src", "*.cs", SearchOption.AllDirectories);
+            // The game's entity sources are under SrcRoot of Options.xml beside the exe. Without
+            // it the window opens with no entity types.
+            Options.Options options;
+            using (StreamReader reader = new StreamReader(AppDomain.CurrentDomain.BaseDirectory + "Options.xml"))
+                options = (Options.Options)new System.Xml.Serialization.XmlSerializer(typeof(Options.Options)).Deserialize(reader);
+            if (options.SrcRoot == null)
+                return;
+            var allFiles = Directory.GetFiles(options.SrcRoot, "*.cs", SearchOption.AllDirectories);
 
             CSharpCodeProvider provider = new CSharpCodeProvider();
 
@@ -187,10 +193,7 @@ namespace GFXEditor
             cp.ReferencedAssemblies.Add("System.dll");
             cp.ReferencedAssemblies.Add("System.Core.dll");
             cp.ReferencedAssemblies.Add("System.Xml.dll");
-            cp.ReferencedAssemblies.Add(@"C:\Program Files\Microsoft XNA\XNA Game Studio\v4.0\References\Windows\x86\Microsoft.Xna.Framework.dll");
-            cp.ReferencedAssemblies.Add(@"C:\Program Files\Microsoft XNA\XNA Game Studio\v4.0\References\Windows\x86\Microsoft.Xna.Framework.GamerServices.dll");
-            cp.ReferencedAssemblies.Add(@"C:\Program Files\Microsoft XNA\XNA Game Studio\v4.0\References\Windows\x86\microsoft.xna.framework.graphics.dll");
-            cp.ReferencedAssemblies.Add(@"C:\Program Files\Microsoft XNA\XNA Game Studio\v4.0\References\Windows\x86\Microsoft.Xna.Framework.Game.dll");
+            cp.ReferencedAssemblies.Add(typeof(Vector2).Assembly.Location);
 
             // Every .cs file under the game source folder is compiled into an in-memory library.
             // If compilation fails, only the first error is shown, and no entity types become
@@ -348,8 +351,8 @@ namespace GFXEditor
                         // single tileset id and sprite id. The renderer reads them with
                         // GetValue(null). saveEntity skips static fields, so they are never
                         // written to the level file.
-                        typeBuilder.DefineField("EDITOR_TILESET", typeof(int), FieldAttributes.Family | FieldAttributes.Static | FieldAttributes.FamANDAssem);
-                        typeBuilder.DefineField("EDITOR_SPRITE", typeof(int), FieldAttributes.Family | FieldAttributes.Static | FieldAttributes.FamANDAssem);
+                        typeBuilder.DefineField("EDITOR_TILESET", typeof(int), FieldAttributes.Public | FieldAttributes.Static);
+                        typeBuilder.DefineField("EDITOR_SPRITE", typeof(int), FieldAttributes.Public | FieldAttributes.Static);
 
                         _listEditorEntityType.Add(("Editor" + t.Name), typeBuilder.CreateType());
 
@@ -934,8 +937,9 @@ namespace GFXEditor
                 return;
 
             // A zero-size panel cannot back a device buffer, so the reset is skipped until the
-            // panel has a real size again.
-            if (panelLevel.Height != 0 && panelLevel.Width != 0)
+            // panel has a real size again. It is skipped too when the layout at the end of
+            // InitializeComponent raises Resize before the constructor has made the device.
+            if (panelLevel.Height != 0 && panelLevel.Width != 0 && _device != null)
             {
                 _param.BackBufferHeight = panelLevel.Height;
                 _param.BackBufferWidth = panelLevel.Width;
@@ -2204,7 +2208,7 @@ namespace GFXEditor
             }
             
             // On récupère tout le path du fichier
-            string path = filename.Substring(0, filename.LastIndexOf('\\')+1);
+            string path = filename.Substring(0, filename.LastIndexOfAny(new char[] { '\\', '/' })+1);
 
             // A Level element must have a name attribute.
             _level._name = doc.DocumentElement.Attributes["name"].InnerText;

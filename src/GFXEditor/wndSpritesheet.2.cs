@@ -78,9 +78,9 @@ namespace GFXEditor
             XmlScriptName = xmlScriptFilename;
 
             _textureName = _textureEx.Name;
-            int index = _textureName.LastIndexOf('\\');
-            // Keeps the text after the last backslash and drops the last four characters, which
-            // assumes a ".png"-style extension. "C:\art\hero.png" has length 15 and index 6, so
+            int index = _textureName.LastIndexOfAny(new char[] { '\\', '/' });
+            // Keeps the text after the last backslash or slash and drops the last four characters,
+            // which assumes a ".png"-style extension. "C:\art\hero.png" has length 15 and index 6, so
             // Substring(7, 4) gives "hero".
             _textureName = _textureName.Substring(index + 1, _textureName.Length - index - 5);            
         }

@@ -34,8 +34,9 @@ namespace GFXEditor
         private void wndSpritesheet_Resize(object sender, EventArgs e)
         {
             // A minimized window leaves the panel with zero size, and in that case the device is
-            // not reset.
-            if (panel.Height == 0 || panel.Width == 0)
+            // not reset; nor when the layout at the end of InitializeComponent raises Resize
+            // before the constructor has made the device.
+            if (panel.Height == 0 || panel.Width == 0 || _device == null)
                 return;
 
             _param.BackBufferHeight = panel.Height;

@@ -35,7 +35,7 @@ namespace GFXEditor
 
             //For save
             _textureName = _textureEx.Name;
-            int index = _textureName.LastIndexOf('\\');
+            int index = _textureName.LastIndexOfAny(new char[] { '\\', '/' });
             // Same trimming as the file constructor: no folder, and the last four characters are
             // dropped.
             _textureName = _textureName.Substring(index + 1, _textureName.Length - index - 5);
