@@ -171,7 +171,7 @@ namespace GFXEditor
             // The game's entity sources are under SrcRoot of Options.xml beside the exe. Without
             // it the window opens with no entity types.
             Options.Options options;
-            using (StreamReader reader = new StreamReader(AppDomain.CurrentDomain.BaseDirectory + "Options.xml"))
+            using (StreamReader reader = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Options.xml")))
                 options = (Options.Options)new System.Xml.Serialization.XmlSerializer(typeof(Options.Options)).Deserialize(reader);
             if (options.SrcRoot == null)
                 return;

@@ -13,6 +13,12 @@ namespace GFXEditor.Tests
         public const int SpriteData = 0x210000 + 12;       // after the 8-byte header and two positions
         public const int SpPalette = 0x220000, Palette128 = 0x220100;
 
+        // Under Mono, xunit's BaseDirectory has no trailing slash, which Project's path needs.
+        static TestImage()
+        {
+            GFXeditor.Project.rominfoFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rominfo.ini");
+        }
+
         public static byte[] Make()
         {
             byte[] rom = new byte[0x400000];
