@@ -351,8 +351,8 @@ namespace GFXEditor
                         // single tileset id and sprite id. The renderer reads them with
                         // GetValue(null). saveEntity skips static fields, so they are never
                         // written to the level file.
-                        typeBuilder.DefineField("EDITOR_TILESET", typeof(int), FieldAttributes.Public | FieldAttributes.Static);
-                        typeBuilder.DefineField("EDITOR_SPRITE", typeof(int), FieldAttributes.Public | FieldAttributes.Static);
+                        typeBuilder.DefineField("EDITOR_TILESET", typeof(int), FieldAttributes.Family | FieldAttributes.Static | FieldAttributes.FamANDAssem);
+                        typeBuilder.DefineField("EDITOR_SPRITE", typeof(int), FieldAttributes.Family | FieldAttributes.Static | FieldAttributes.FamANDAssem);
 
                         _listEditorEntityType.Add(("Editor" + t.Name), typeBuilder.CreateType());
 
