@@ -8,15 +8,12 @@ namespace Microsoft.Xna.Framework.Graphics
 {
     public enum GraphicsProfile
     {
-        Reach,
         HiDef,
     }
 
     public enum SpriteEffects
     {
         None = 0,
-        FlipHorizontally = 1,
-        FlipVertically = 2,
     }
 
     public class GraphicsAdapter
