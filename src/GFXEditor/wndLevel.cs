@@ -1523,6 +1523,7 @@ namespace GFXEditor
                         return;
                     }
 
+                    _userMode = eUserMode.eNone;
                     e = _level._listSprite[_iIdSelectedElementInLevel];
                     tbPositionX.Text = e._position.X.ToString();
                     tbPositionY.Text = e._position.Y.ToString();

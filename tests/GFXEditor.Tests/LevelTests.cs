@@ -127,6 +127,33 @@ namespace GFXEditor.Tests
         }
 
         [Fact]
+        public void PickingASpriteAfterASpikeLeavesTheSpikeAlone()
+        {
+            using (wndLevel w = new wndLevel())
+            {
+                Helpers.Call(w, "openTileset", SpritesheetTests.MakeSheet(Helpers.TempDir(), "sheet", "<spriteInfo name=\"1\" x=\"0\" y=\"0\" width=\"20\" height=\"10\" />"));
+                Helpers.Get<ComboBox>(w, "cbListSprite").SelectedIndex = 0;
+                foreach (int x in new[] { 40, 100 })
+                {
+                    Helpers.Call(w, "wndLevel_KeyDown", w, new KeyEventArgs(Keys.Control | Keys.A));
+                    Mouse(w, "MouseMove", x, 60);
+                    Mouse(w, "MouseClick", x, 60);
+                }
+                Helpers.Call(w, "tsbAddSpike_Click", w, EventArgs.Empty);
+                Drag(w, 300, 100, 340, 108);
+
+                ToolStripComboBox selection = Helpers.Get<ToolStripComboBox>(w, "tscbSelection");
+                selection.SelectedIndex = 3;
+                Mouse(w, "MouseClick", 310, 104);
+                selection.SelectedIndex = 0;
+                Mouse(w, "MouseClick", 105, 65);
+                Assert.Equal(1, Helpers.Get<int>(w, "_iIdSelectedElementInLevel"));
+                Drag(w, 105, 65, 150, 80);
+                Assert.Equal(new Rectangle(300, 100, 40, 8), Level(w)._listSpike[0]);
+            }
+        }
+
+        [Fact]
         public void SaveThenOpenRestoresEveryElement()
         {
             string dir = Helpers.TempDir();
