@@ -19,6 +19,7 @@ namespace OpenEditors
             spritesheet.Show();
             // Closing the level window ends the example.
             Application.Run(level);
+            spritesheet.Dispose();
         }
     }
 }
