@@ -10,6 +10,8 @@ namespace GFXEditor.Tests
     public class LevelTests
     {
         private static readonly string OptionsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Options.xml");
+        // Sprite "1", 20x10, of the spritesheets these tests make.
+        private const string OneSprite = "<spriteInfo name=\"1\" x=\"0\" y=\"0\" width=\"20\" height=\"10\" />";
 
         /// <summary>
         /// Opens wndLevel with SrcRoot at a folder holding one entity class, drawn with sprite "1"
@@ -17,7 +19,7 @@ namespace GFXEditor.Tests
         /// </summary>
         private static wndLevel OpenWithEntities(string dir, Func<wndLevel> open)
         {
-            string sheet = SpritesheetTests.MakeSheet(dir, "sheet", "<spriteInfo name=\"1\" x=\"0\" y=\"0\" width=\"20\" height=\"10\" />");
+            string sheet = SpritesheetTests.MakeSheet(dir, "sheet", OneSprite);
             Directory.CreateDirectory(Path.Combine(dir, "src"));
             File.WriteAllText(Path.Combine(dir, "src", "Turret.cs"),
                 "using Microsoft.Xna.Framework;\nnamespace GE.World.Entities {\n" +
@@ -131,7 +133,7 @@ namespace GFXEditor.Tests
         {
             using (wndLevel w = new wndLevel())
             {
-                Helpers.Call(w, "openTileset", SpritesheetTests.MakeSheet(Helpers.TempDir(), "sheet", "<spriteInfo name=\"1\" x=\"0\" y=\"0\" width=\"20\" height=\"10\" />"));
+                Helpers.Call(w, "openTileset", SpritesheetTests.MakeSheet(Helpers.TempDir(), "sheet", OneSprite));
                 Helpers.Get<ComboBox>(w, "cbListSprite").SelectedIndex = 0;
                 foreach (int x in new[] { 40, 100 })
                 {
@@ -219,7 +221,7 @@ namespace GFXEditor.Tests
             Level.Level level = new Level.Level(visu);
             level._listPlatform.Add(new Rectangle(0, 0, 100, 100));
             level._listPlatform.Add(new Rectangle(50, 50, 10, 10));
-            level._listSprite.Add(new Level.Entity { _idTexture = visu.loadTileset(SpritesheetTests.MakeSheet(dir, "s", "<spriteInfo name=\"1\" x=\"0\" y=\"0\" width=\"20\" height=\"10\" />")), _idSprite = 0, _position = new Vector2(200, 0) });
+            level._listSprite.Add(new Level.Entity { _idTexture = visu.loadTileset(SpritesheetTests.MakeSheet(dir, "s", OneSprite)), _idSprite = 0, _position = new Vector2(200, 0) });
 
             Assert.Equal(1, level.getSelectedPlatform(new Vector2(60, 60)));
             Assert.Equal(0, level.getSelectedPlatform(new Vector2(100, 40)));
