@@ -429,6 +429,8 @@ namespace GFXeditor
                             if (ssize + 2 > size)
                                 return -1;
                             temp = (tmp & 0x0f) + 2;
+                            if (ssize < temp)
+                                return -1;
                             stack[ssize] = stack[ssize - temp];
                             ssize += 1;
                             stack[ssize] = stack[ssize - temp];

@@ -503,7 +503,7 @@ namespace GFXeditor
             ushort Temp_adrs = (ushort)read_data_dword(buffer, GetLadrs(Bank, Adrs), Index);
             for (int index = 0; index < data.Length; index++)
             {
-                buffer[GetLadrs(Bank, Temp_adrs) + Index + index] = data[index];
+                buffer[GetLadrs(Bank, Temp_adrs) + index] = data[index];
             }
         }
         /// <summary>

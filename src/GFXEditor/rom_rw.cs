@@ -32,13 +32,13 @@ namespace GFXeditor
             Int64 ROM_FS = file_info.Length;
             // A file is headered when its size is a multiple of 64 KiB plus 512 bytes. For
             // example, 4194816 bytes leaves a remainder of 512, which gives a 4194304-byte body.
-            // Any other remainder is rejected.
-            if (ROM_FS % 65536 == 512)
+            // Any other remainder, or a file with no body, is rejected.
+            if (ROM_FS % 65536 == 512 && ROM_FS > 512)
             {
                 Project.bHeaderd = true;
                 Project.ROM_SIZE_NO_HEADER = (Int32)(ROM_FS - 512);
             }
-            else if (ROM_FS % 65536 == 0)
+            else if (ROM_FS % 65536 == 0 && ROM_FS > 0)
             {
                 Project.ROM_SIZE_NO_HEADER = (Int32)ROM_FS;
             }

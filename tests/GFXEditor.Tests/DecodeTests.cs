@@ -117,6 +117,10 @@ namespace GFXEditor.Tests
             new byte[] { 0xa0, 0x0d }.CopyTo(rom, 0x258000 + 39);
             Assert.Contains("展開に失敗しました", Helpers.Answer(DialogResult.OK, () => b = TileSetManager.mapchip_decode(1)).Single());
             Assert.Null(b);
+            // A two-byte copy from 2 bytes back, as the first command.
+            rom[0x258000 + 39] = 0x90;
+            Assert.Contains("展開に失敗しました", Helpers.Answer(DialogResult.OK, () => b = TileSetManager.mapchip_decode(1)).Single());
+            Assert.Null(b);
         }
     }
 }

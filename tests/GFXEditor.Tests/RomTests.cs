@@ -140,7 +140,23 @@ namespace GFXEditor.Tests
             string path = Path.Combine(Helpers.TempDir(), "i.smc");
             System.Collections.Generic.List<string> messages = Helpers.Answer(DialogResult.OK, () => rom_rw.ROM_SAVE(path, rom_rw.ROM_Format.I));
             Assert.Contains("サポートされていません", messages.Single());
+            messages = Helpers.Answer(DialogResult.OK, () => rom_rw.ROM_SAVE(path, rom_rw.ROM_Format.IH));
+            Assert.Contains("サポートされていません", messages.Single());
             Assert.False(File.Exists(path));
+        }
+
+        [Fact]
+        public void IndirectWrite_LandsWhereTheIndexedPointerLeads()
+        {
+            byte[] buffer = new byte[0x20000];
+            // The second pointer of the table at 1:0000 leads to 1:0100.
+            buffer[0x10004] = 0x00;
+            buffer[0x10005] = 0x01;
+
+            data_rw.write_data_indirect(buffer, new byte[] { 7, 8 }, 1, 0, 4);
+
+            Assert.Equal(new byte[] { 7, 8 }, buffer.Skip(0x10100).Take(2));
+            Assert.Equal(new byte[] { 7, 8 }, data_rw.read_data_indirect(buffer, null, 1, 0, 4, 2));
         }
     }
 }
