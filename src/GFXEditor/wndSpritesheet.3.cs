@@ -172,7 +172,7 @@ namespace GFXEditor
                         // because the old Left is read before it changes.
                         _textureEx.setSpriteLeft(_idSpriteSelected, (int)mousePosTexture.X);
                         _textureEx.setSpriteWidth(_idSpriteSelected, (int)(spriteRect.Width - (int)mousePosTexture.X + spriteRect.Left));
-                        this.Cursor = Cursors.HSplit;
+                        this.Cursor = Cursors.VSplit;
                     }
                     break;
 
@@ -180,7 +180,7 @@ namespace GFXEditor
                     {
                         Rectangle spriteRect = _textureEx.Sprite(_idSpriteSelected);
                         _textureEx.setSpriteWidth(_idSpriteSelected, (int)mousePosTexture.X - spriteRect.X);
-                        this.Cursor = Cursors.HSplit;
+                        this.Cursor = Cursors.VSplit;
                     }
                     break;
 
@@ -251,7 +251,7 @@ namespace GFXEditor
             }
 
             //Non edition mode, existing sprite selected
-            if (_idSpriteSelected != -1)
+            else if (_idSpriteSelected != -1)
             {
                 Point mousePos = panel.PointToClient(Control.MousePosition); //Mouse position
                 Vector2 mousePosTexture = getPanelPositionToTexturePosition( //Mouse position on texture
@@ -443,6 +443,10 @@ namespace GFXEditor
         /// </summary>
         private void save()
         {
+            // With no texture loaded there is no spritesheet, and no file is written.
+            if (_textureEx == null)
+                return;
+
             //Create XML file
             XmlTextWriter xmlWriter = new XmlTextWriter(_xmlFilename, null);
 

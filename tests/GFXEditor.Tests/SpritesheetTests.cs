@@ -130,6 +130,13 @@ namespace GFXEditor.Tests
 
             Assert.Equal(-1, new Visu().loadTileset(path));
             Assert.Equal(-1, new Visu().loadTileset(Path.Combine(dir, "none.xml")));
+            // The window stays empty, and saving it writes nothing.
+            using (wndSpritesheet w = new wndSpritesheet(path))
+            {
+                Helpers.Set(w, "_xmlFilename", Path.Combine(dir, "empty.xml"));
+                Assert.Empty(Helpers.Answer(DialogResult.OK, () => Helpers.Call(w, "tsbSave_Click", w, EventArgs.Empty)));
+            }
+            Assert.False(File.Exists(Path.Combine(dir, "empty.xml")));
         }
     }
 }
