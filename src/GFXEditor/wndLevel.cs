@@ -947,6 +947,7 @@ namespace GFXEditor
                 // with the panel.
                 _device.Reset(_param);
 
+                computeHScrollMax();
                 computeVScrollMax();
             }
 
@@ -1028,7 +1029,10 @@ namespace GFXEditor
         private void cbListSprite_SelectedIndexChanged(object sender, EventArgs e)
         {
             // The combo index is used directly as an index into _spriteListComboBoxItem, which
-            // relies on openTileset filling both lists in the same order.
+            // relies on openTileset filling both lists in the same order. Clearing the items leaves
+            // no selection (-1), and the sprite chosen before stays chosen.
+            if (cbListSprite.SelectedIndex == -1)
+                return;
             _iIdTextureSelectedSprite = _spriteListComboBoxItem[cbListSprite.SelectedIndex]._idTexture;
             _iIdSpriteSelectedSprite = _spriteListComboBoxItem[cbListSprite.SelectedIndex]._idSprite;
         }
@@ -1630,8 +1634,9 @@ namespace GFXEditor
         
         private void panelLevel_MouseDown(object sender, MouseEventArgs e)
         {
-            // This is the world position without truncation. The edge tests below compare it
-            // exactly to the rectangle's integer edges.
+            // This is the world position without truncation. The edge tests of a selected
+            // platform, ladder or spike take it truncated, as the hover cursor does, so that at
+            // zoom 2 or more a press on any pixel of an edge starts the resize.
             Vector2 mousePosInWorld = (new Vector2(e.X, e.Y) + _v2CameraPosition) / _iZoom;
 
             switch (_userMode)
@@ -1657,7 +1662,7 @@ namespace GFXEditor
                     _bFirstPointAdded = true;
                     break;
                 case eUserMode.eSelectedPlatform:
-                    panelLevelMouseDown_SelectedPlatform(mousePosInWorld);
+                    panelLevelMouseDown_SelectedPlatform(getPanelPositionToTexturePosition(new Vector2(e.X, e.Y)));
                     break;
                 case eUserMode.eAddLadder:
                     _newRectangle = new Rectangle((int)mousePosInWorld.X, (int)mousePosInWorld.Y, 0, 0);
@@ -1668,10 +1673,10 @@ namespace GFXEditor
                     _bFirstPointAdded = true;
                     break;
                 case eUserMode.eSelectedLadder:
-                    panelLevelMouseDown_SelectedLadder(mousePosInWorld);
+                    panelLevelMouseDown_SelectedLadder(getPanelPositionToTexturePosition(new Vector2(e.X, e.Y)));
                     break;
                 case eUserMode.eSelectedSpike:
-                    panelLevelMouseDown_SelectedSpike(mousePosInWorld);
+                    panelLevelMouseDown_SelectedSpike(getPanelPositionToTexturePosition(new Vector2(e.X, e.Y)));
                     break;
                 case eUserMode.eSelectedEntity:
                     panelLevelMouseDown_SelectedEntity(mousePosInWorld);
@@ -1873,7 +1878,9 @@ namespace GFXEditor
         {
             if (e.KeyCode == Keys.Enter)
             {
-                if (_iIdSelectedElementInLevel == -1)
+                // Only a picked sprite is moved: it leaves the mode at eNone with sprites
+                // selectable.
+                if (_iIdSelectedElementInLevel == -1 || _userMode != eUserMode.eNone || _selectionMode != eSelectionMode.eSelectSprite)
                     return;
 
                 int result = -1;
@@ -1882,8 +1889,7 @@ namespace GFXEditor
                 if (!isInt)
                     return;
 
-                // Only sprites are moved from these boxes, and only when Enter is pressed. The
-                // value must be an integer.
+                // Moved only when Enter is pressed. The value must be an integer.
                 _level._listSprite[_iIdSelectedElementInLevel]._position.X = result;
             }
         }
@@ -1892,7 +1898,9 @@ namespace GFXEditor
         {
             if (e.KeyCode == Keys.Enter)
             {
-                if (_iIdSelectedElementInLevel == -1)
+                // Only a picked sprite is moved: it leaves the mode at eNone with sprites
+                // selectable.
+                if (_iIdSelectedElementInLevel == -1 || _userMode != eUserMode.eNone || _selectionMode != eSelectionMode.eSelectSprite)
                     return;
 
                 int result = -1;
@@ -1941,7 +1949,7 @@ namespace GFXEditor
                 // A null encoding makes XmlTextWriter write UTF-8 with no encoding attribute.
                 writer = new System.Xml.XmlTextWriter(_filename, null);
             }
-            catch (System.Xml.XmlException e)
+            catch (Exception e)
             {
                 MessageBox.Show("erreur : " + e.Message);
                 return;
@@ -2413,10 +2421,10 @@ namespace GFXEditor
 
             if (e.KeyCode == Keys.Delete)
             {
-                // The list to delete from is chosen by the first display check box that is on, in
-                // the order platform, ladder, spike, entity, then sprite. The choice does not
-                // depend on the selection mode.
-                if (_iIdSelectedElementInLevel != -1 && checkBoxDisplayPlatform.Checked == true)
+                // The list to delete from is the one the selection was made in: the user mode
+                // names a selected platform, ladder, spike or entity, and a picked sprite leaves
+                // the mode at eNone with sprites selectable.
+                if (_iIdSelectedElementInLevel != -1 && _userMode == eUserMode.eSelectedPlatform)
                 {
                     DialogResult dlgResult = MessageBox.Show("Do you really want to delete this platform?", "Delete", MessageBoxButtons.YesNo);
                     if (dlgResult == DialogResult.Yes) 
@@ -2428,7 +2436,7 @@ namespace GFXEditor
                         e.Handled = true;
                     }
                 }
-                else if (_iIdSelectedElementInLevel != -1 && checkBoxLadder.Checked == true)
+                else if (_iIdSelectedElementInLevel != -1 && _userMode == eUserMode.eSelectedLadder)
                 {
                     DialogResult dlgResult = MessageBox.Show("Do you really want to delete this ladder?", "Delete", MessageBoxButtons.YesNo);
                     if (dlgResult == DialogResult.Yes)
@@ -2438,7 +2446,7 @@ namespace GFXEditor
                         e.Handled = true;
                     }
                 }
-                else if (_iIdSelectedElementInLevel != -1 && checkBoxSpike.Checked == true)
+                else if (_iIdSelectedElementInLevel != -1 && _userMode == eUserMode.eSelectedSpike)
                 {
                     DialogResult dlgResult = MessageBox.Show("Do you really want to delete this spike?", "Delete", MessageBoxButtons.YesNo);
                     if (dlgResult == DialogResult.Yes)
@@ -2448,7 +2456,7 @@ namespace GFXEditor
                         e.Handled = true;
                     }
                 }
-                else if (_iIdSelectedElementInLevel != -1 && checkBoxEntity.Checked == true)
+                else if (_iIdSelectedElementInLevel != -1 && _userMode == eUserMode.eSelectedEntity)
                 {
                     DialogResult dlgResult = MessageBox.Show("Do you really want to delete this entity?", "Delete", MessageBoxButtons.YesNo);
                     if (dlgResult == DialogResult.Yes)
@@ -2458,7 +2466,7 @@ namespace GFXEditor
                         e.Handled = true;
                     }
                 }
-                else if (_iIdSelectedElementInLevel != -1)
+                else if (_iIdSelectedElementInLevel != -1 && _userMode == eUserMode.eNone && _selectionMode == eSelectionMode.eSelectSprite)
                 {
                     DialogResult dlgResult = MessageBox.Show("Do you really want to delete this sprite?", "Delete", MessageBoxButtons.YesNo);
                     if (dlgResult == DialogResult.Yes)

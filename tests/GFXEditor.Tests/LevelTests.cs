@@ -118,9 +118,16 @@ namespace GFXEditor.Tests
                 Assert.Equal(new Rectangle(100, 100, 10, 100), Level(w)._listLadder[0]);
                 Assert.Equal(new Rectangle(300, 100, 40, 8), Level(w)._listSpike[0]);
 
-                // Delete takes the platform list while platforms are displayed, and asks first.
-                Helpers.Set(w, "_iIdSelectedElementInLevel", 0);
+                // Delete takes the list the selection was made in, whatever is displayed, and asks
+                // first.
                 KeyEventArgs delete = new KeyEventArgs(Keys.Delete);
+                ToolStripComboBox selection = Helpers.Get<ToolStripComboBox>(w, "tscbSelection");
+                selection.SelectedIndex = 2;
+                Mouse(w, "MouseClick", 105, 150);
+                Assert.Contains("ladder", Assert.Single(Helpers.Answer(DialogResult.Yes, () => Helpers.Call(w, "wndLevel_KeyDown", w, delete))));
+                Assert.Empty(Level(w)._listLadder);
+                selection.SelectedIndex = 1;
+                Mouse(w, "MouseClick", 20, 20);
                 Assert.Single(Helpers.Answer(DialogResult.No, () => Helpers.Call(w, "wndLevel_KeyDown", w, delete)));
                 Assert.Single(Level(w)._listPlatform);
                 Assert.Single(Helpers.Answer(DialogResult.Yes, () => Helpers.Call(w, "wndLevel_KeyDown", w, delete)));
@@ -134,7 +141,10 @@ namespace GFXEditor.Tests
             using (wndLevel w = new wndLevel())
             {
                 Helpers.Call(w, "openTileset", SpritesheetTests.MakeSheet(Helpers.TempDir(), "sheet", OneSprite));
-                Helpers.Get<ComboBox>(w, "cbListSprite").SelectedIndex = 0;
+                ComboBox sprites = Helpers.Get<ComboBox>(w, "cbListSprite");
+                sprites.SelectedIndex = 0;
+                // Clearing the list, as opening another tileset does, leaves the chosen sprite.
+                sprites.SelectedIndex = -1;
                 foreach (int x in new[] { 40, 100 })
                 {
                     Helpers.Call(w, "wndLevel_KeyDown", w, new KeyEventArgs(Keys.Control | Keys.A));
