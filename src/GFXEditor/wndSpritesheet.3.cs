@@ -448,7 +448,17 @@ namespace GFXEditor
                 return;
 
             //Create XML file
-            XmlTextWriter xmlWriter = new XmlTextWriter(_xmlFilename, null);
+            XmlTextWriter xmlWriter;
+            try
+            {
+                xmlWriter = new XmlTextWriter(_xmlFilename, null);
+            }
+            catch (Exception e)
+            {
+                // A file that cannot be created, such as one in a read-only folder, is reported.
+                MessageBox.Show(e.Message);
+                return;
+            }
 
             // A null encoding makes XmlTextWriter write UTF-8. An existing file at this path is
             // overwritten.
