@@ -33,10 +33,10 @@ namespace GFXeditor
             // A file is headered when its size is a multiple of 64 KiB plus 512 bytes. For
             // example, 4194816 bytes leaves a remainder of 512, which gives a 4194304-byte body.
             // Any other remainder, or a file with no body, is rejected.
-            if (ROM_FS % 65536 == 512 && ROM_FS > 512)
+            if (ROM_FS % 65536 == Project.ROM_HEADER_SIZE && ROM_FS > Project.ROM_HEADER_SIZE)
             {
                 Project.bHeaderd = true;
-                Project.ROM_SIZE_NO_HEADER = (Int32)(ROM_FS - 512);
+                Project.ROM_SIZE_NO_HEADER = (Int32)(ROM_FS - Project.ROM_HEADER_SIZE);
             }
             else if (ROM_FS % 65536 == 0 && ROM_FS > 0)
             {
@@ -86,7 +86,7 @@ namespace GFXeditor
                     }
                     else
                     {
-                        if (Tmp[0xffc0 + i + 0x0200] != CartName[i])
+                        if (Tmp[0xffc0 + i + Project.ROM_HEADER_SIZE] != CartName[i])
                         {
                             System.Windows.Forms.MessageBox.Show("フォーマットを特定できません。カートリッジ名が一致しないか壊れたROMです。",
                                                                 "開く",
@@ -116,7 +116,7 @@ namespace GFXeditor
                     }
                     else
                     {
-                        if (Tmp[0xffc0 + i + 0x0200] != CartName[i])
+                        if (Tmp[0xffc0 + i + Project.ROM_HEADER_SIZE] != CartName[i])
                         {
                             System.Windows.Forms.MessageBox.Show("フォーマットを特定できません。カートリッジ名が一致しないか壊れたROMです。",
                                                                 "開く",
@@ -144,7 +144,7 @@ namespace GFXeditor
                         }
                         else
                         {
-                            if (Tmp[0x7fc0 + i + 0x0200] != CartName[i])
+                            if (Tmp[0x7fc0 + i + Project.ROM_HEADER_SIZE] != CartName[i])
                             {
                                 System.Windows.Forms.MessageBox.Show("フォーマットを特定できません。カートリッジ名が一致しないか壊れたROMです。",
                                                                     "開く",
@@ -179,7 +179,7 @@ namespace GFXeditor
                     }
                     else
                     {
-                        if (Tmp[0xffc0 + i + 0x0200] != Tmp[0x8000 * (2 * (0x3f + 1)) + 0xffc0 + i + 0x0200])
+                        if (Tmp[0xffc0 + i + Project.ROM_HEADER_SIZE] != Tmp[0x8000 * (2 * (0x3f + 1)) + 0xffc0 + i + Project.ROM_HEADER_SIZE])
                         {
                             System.Windows.Forms.MessageBox.Show("フォーマットを特定できません。カートリッジ情報に矛盾があります。",
                                                                 "開く",
@@ -209,7 +209,7 @@ namespace GFXeditor
                 }
                 else
                 {
-                    if (Tmp[0x0ffdb + 0x0200] != 0)
+                    if (Tmp[0x0ffdb + Project.ROM_HEADER_SIZE] != 0)
                     {
                         System.Windows.Forms.MessageBox.Show("このROMは前期版ではありません。ROMのオープンに失敗しました。",
                                                             "開く",
@@ -236,7 +236,7 @@ namespace GFXeditor
                 }
                 else
                 {
-                    if (Tmp[0x7fdb + 0x0200] != 0)
+                    if (Tmp[0x7fdb + Project.ROM_HEADER_SIZE] != 0)
                     {
                         System.Windows.Forms.MessageBox.Show("このROMは前期版ではありません。ROMのオープンに失敗しました。",
                                                             "開く",
@@ -271,7 +271,7 @@ namespace GFXeditor
                     }
                     else
                     {
-                        if (Tmp[0x0ffd5 + 0x0200] != 0x31)
+                        if (Tmp[0x0ffd5 + Project.ROM_HEADER_SIZE] != 0x31)
                         {
                             DialogResult exit = MessageBox.Show("ROMのマッピングに矛盾があります。正常に起動できない可能性があります。\n修正しますか?",
                                                             "開く",
@@ -280,7 +280,7 @@ namespace GFXeditor
                                                             MessageBoxDefaultButton.Button1);
                             if (exit == DialogResult.Yes)
                             {
-                                Tmp[0x0ffd5 + 0x0200] = 0x31;
+                                Tmp[0x0ffd5 + Project.ROM_HEADER_SIZE] = 0x31;
                             }
                         }
                     }
@@ -304,7 +304,7 @@ namespace GFXeditor
                     }
                     else
                     {
-                        if (Tmp[0x7fd5 + 0x0200] != 0x31)
+                        if (Tmp[0x7fd5 + Project.ROM_HEADER_SIZE] != 0x31)
                         {
                             DialogResult exit = MessageBox.Show("ROMのマッピングに矛盾があります。正常に起動できない可能性があります。\n修正しますか?",
                                                             "開く",
@@ -313,7 +313,7 @@ namespace GFXeditor
                                                             MessageBoxDefaultButton.Button1);
                             if (exit == DialogResult.Yes)
                             {
-                                Tmp[0x7fd5 + 0x0200] = 0x31;
+                                Tmp[0x7fd5 + Project.ROM_HEADER_SIZE] = 0x31;
                             }
                         }
                     }
@@ -341,7 +341,7 @@ namespace GFXeditor
                 }
                 else
                 {
-                    if (Tmp[0x0ffd5 + 0x0200] != 0x35)
+                    if (Tmp[0x0ffd5 + Project.ROM_HEADER_SIZE] != 0x35)
                     {
                         DialogResult exit = MessageBox.Show("ROMのマッピングに矛盾があります。正常に起動できない可能性があります。\n修正しますか?",
                                                         "開く",
@@ -350,8 +350,8 @@ namespace GFXeditor
                                                         MessageBoxDefaultButton.Button1);
                         if (exit == DialogResult.Yes)
                         {
-                            Tmp[0x0ffd5 + 0x0200] = 0x35;
-                            Tmp[0x8000 * (2 * (0x3f + 1)) + 0x0ffd5 + 0x0200] = 0x35;
+                            Tmp[0x0ffd5 + Project.ROM_HEADER_SIZE] = 0x35;
+                            Tmp[0x8000 * (2 * (0x3f + 1)) + 0x0ffd5 + Project.ROM_HEADER_SIZE] = 0x35;
                         }
                     }
                 }
@@ -379,7 +379,7 @@ namespace GFXeditor
                     }
                     else
                     {
-                        if (Tmp[0x0ffd7 + 0x0200] != 0x0c)
+                        if (Tmp[0x0ffd7 + Project.ROM_HEADER_SIZE] != 0x0c)
                         {
                             DialogResult exit = MessageBox.Show("ROMサイズに矛盾があります。正常に起動できない可能性があります。\n修正しますか?",
                                                             "開く",
@@ -388,7 +388,7 @@ namespace GFXeditor
                                                             MessageBoxDefaultButton.Button1);
                             if (exit == DialogResult.Yes)
                             {
-                                Tmp[0x0ffd7 + 0x0200] = 0x0c;
+                                Tmp[0x0ffd7 + Project.ROM_HEADER_SIZE] = 0x0c;
                             }
                         }
                     }
@@ -412,7 +412,7 @@ namespace GFXeditor
                     }
                     else
                     {
-                        if (Tmp[0x7fd7 + 0x0200] != 0x0c)
+                        if (Tmp[0x7fd7 + Project.ROM_HEADER_SIZE] != 0x0c)
                         {
                             DialogResult exit = MessageBox.Show("ROMサイズに矛盾があります。正常に起動できない可能性があります。\n修正しますか?",
                                                             "開く",
@@ -421,7 +421,7 @@ namespace GFXeditor
                                                             MessageBoxDefaultButton.Button1);
                             if (exit == DialogResult.Yes)
                             {
-                                Tmp[0x7fd7 + 0x0200] = 0x0c;
+                                Tmp[0x7fd7 + Project.ROM_HEADER_SIZE] = 0x0c;
                             }
                         }
                     }
@@ -449,7 +449,7 @@ namespace GFXeditor
                 }
                 else
                 {
-                    if (Tmp[0x0ffd7 + 0x0200] != 0x0d)
+                    if (Tmp[0x0ffd7 + Project.ROM_HEADER_SIZE] != 0x0d)
                     {
                         DialogResult exit = MessageBox.Show("ROMのマッピングに矛盾があります。正常に起動できない可能性があります。\n修正しますか?",
                                                         "開く",
@@ -458,8 +458,8 @@ namespace GFXeditor
                                                         MessageBoxDefaultButton.Button1);
                         if (exit == DialogResult.Yes)
                         {
-                            Tmp[0x0ffd7 + 0x0200] = 0x0d;
-                            Tmp[0x8000 * (2 * (0x3f + 1)) + 0x0ffd7 + 0x0200] = 0x0d;
+                            Tmp[0x0ffd7 + Project.ROM_HEADER_SIZE] = 0x0d;
+                            Tmp[0x8000 * (2 * (0x3f + 1)) + 0x0ffd7 + Project.ROM_HEADER_SIZE] = 0x0d;
                         }
                     }
                 }
@@ -493,15 +493,15 @@ namespace GFXeditor
             {
                 if (!Project.bInterleaved)
                 {
-                    Array.Copy(Tmp, 0x0200, ROM_Open_Tmp, 0, Project.ROM_SIZE_NO_HEADER);
+                    Array.Copy(Tmp, Project.ROM_HEADER_SIZE, ROM_Open_Tmp, 0, Project.ROM_SIZE_NO_HEADER);
                     Tmp = null;
                     Project.RF = ROM_Format.NH;
                     return ROM_Open_Tmp;
                 }
                 for (Int32 i = 0; i < 0x40; i++)
                 {
-                    Array.Copy(Tmp, (0x8000 * i) + 0x200000, ROM_Open_Tmp, 0x010000 * i, 0x8000 + 0x0200);
-                    Array.Copy(Tmp, 0x8000 * i, ROM_Open_Tmp, (0x010000 * i) + 0x8000, 0x8000 + 0x0200);
+                    Array.Copy(Tmp, (0x8000 * i) + 0x200000, ROM_Open_Tmp, 0x010000 * i, 0x8000 + Project.ROM_HEADER_SIZE);
+                    Array.Copy(Tmp, 0x8000 * i, ROM_Open_Tmp, (0x010000 * i) + 0x8000, 0x8000 + Project.ROM_HEADER_SIZE);
                 }
                 Tmp = null;
                 Project.RF = ROM_Format.IH;
@@ -550,9 +550,9 @@ namespace GFXeditor
         private static void ROM_SAVE_AS_HNORMAL(string FileName)
         {
             ChecksumCorrect();
-            byte[] ROM_Headered = new byte[Project.ROM_SIZE_NO_HEADER + 0x0200];
-            Array.Copy(CreateHeader(), ROM_Headered, 0x0200);
-            Array.Copy(Project.ROM, 0, ROM_Headered, 0x0200, Project.ROM_SIZE_NO_HEADER);
+            byte[] ROM_Headered = new byte[Project.ROM_SIZE_NO_HEADER + Project.ROM_HEADER_SIZE];
+            Array.Copy(CreateHeader(), ROM_Headered, Project.ROM_HEADER_SIZE);
+            Array.Copy(Project.ROM, 0, ROM_Headered, Project.ROM_HEADER_SIZE, Project.ROM_SIZE_NO_HEADER);
             File.WriteAllBytes(FileName, ROM_Headered);
         }
 
@@ -590,14 +590,14 @@ namespace GFXeditor
             }
             ChecksumCorrect();
             byte[] ROM_Interleaved = new byte[Project.ROM_SIZE_NO_HEADER];
-            byte[] ROM_Interleaved_Headered = new byte[Project.ROM_SIZE_NO_HEADER + 0x0200];
+            byte[] ROM_Interleaved_Headered = new byte[Project.ROM_SIZE_NO_HEADER + Project.ROM_HEADER_SIZE];
             for (Int32 i = 0; i < 0x40; i++)
             {
                 Array.Copy(Project.ROM, 0x010000 * i, ROM_Interleaved, (0x8000 * i) + 0x200000, 0x8000);
                 Array.Copy(Project.ROM, (0x010000 * i) + 0x8000, ROM_Interleaved, 0x8000 * i, 0x8000);
             }
-            Array.Copy(CreateHeader(), ROM_Interleaved_Headered, 0x0200);
-            Array.Copy(ROM_Interleaved, 0, ROM_Interleaved_Headered, 0x0200, Project.ROM_SIZE_NO_HEADER);
+            Array.Copy(CreateHeader(), ROM_Interleaved_Headered, Project.ROM_HEADER_SIZE);
+            Array.Copy(ROM_Interleaved, 0, ROM_Interleaved_Headered, Project.ROM_HEADER_SIZE, Project.ROM_SIZE_NO_HEADER);
             File.WriteAllBytes(FileName, ROM_Interleaved_Headered);
         }
 
@@ -607,7 +607,7 @@ namespace GFXeditor
         /// </summary>
         private static byte[] CreateHeader()
         {
-            byte[] data = new byte[0x0200];
+            byte[] data = new byte[Project.ROM_HEADER_SIZE];
             UInt16 ROM_Size_8MB = (UInt16)(Project.ROM_SIZE_NO_HEADER / 0x2000);
             // This is 0x3C minus four times the byte at 0xffd8. For example, a value of 3 gives
             // 0x30. Values above 15 go below zero and wrap when cast to byte.
