@@ -93,7 +93,7 @@ namespace GFXEditor
             _filename = "";
             // The initial scroll ranges are for zoom 1. They are recomputed whenever the zoom
             // changes or the window is resized.
-            VScrollBarLevel.Maximum = LEVEL_WIDTH - panelLevel.Height;
+            VScrollBarLevel.Maximum = LEVEL_HEIGHT - panelLevel.Height;
             HScrollBarLevel.Maximum = LEVEL_WIDTH - panelLevel.Width;
 
             _iIdSelectedElementInLevel = -1;
@@ -704,7 +704,7 @@ namespace GFXEditor
 
         private void computeVScrollMax()
         {
-            VScrollBarLevel.Maximum = LEVEL_WIDTH * _iZoom - panelLevel.Height;
+            VScrollBarLevel.Maximum = LEVEL_HEIGHT * _iZoom - panelLevel.Height;
         }
 
         private void computeScrollPosition(int oldZoom, int newZoom, int oldHValue, int oldVValue)
@@ -713,21 +713,21 @@ namespace GFXEditor
             // zoom 4, a value of 401 becomes 401 / 2 = 200, then 200 * 4 = 800; the integer
             // division drops the odd pixel. The result is clamped to the new maximum, because a
             // ScrollBar throws when Value is set above Maximum.
-            int newHValue = oldHValue / oldZoom;
-            newHValue *= newZoom;
+            int newValue = oldHValue / oldZoom;
+            newValue *= newZoom;
             
-            if (newHValue > HScrollBarLevel.Maximum)
+            if (newValue > HScrollBarLevel.Maximum)
                 HScrollBarLevel.Value = HScrollBarLevel.Maximum;
             else
-                HScrollBarLevel.Value = newHValue;
+                HScrollBarLevel.Value = newValue;
 
-            newHValue = oldVValue / oldZoom;
-            newHValue *= newZoom;
+            newValue = oldVValue / oldZoom;
+            newValue *= newZoom;
             
-            if (newHValue > VScrollBarLevel.Maximum)
+            if (newValue > VScrollBarLevel.Maximum)
                 VScrollBarLevel.Value = VScrollBarLevel.Maximum;
             else
-                VScrollBarLevel.Value = newHValue;
+                VScrollBarLevel.Value = newValue;
         }
 
         private void zoomIn()
@@ -742,13 +742,13 @@ namespace GFXEditor
             // The values are read before the maximums are recomputed, because lowering Maximum
             // below Value makes the scroll bar clamp Value and the original position would be
             // lost.
-            int value = HScrollBarLevel.Value;
-            int value2 = VScrollBarLevel.Value;
+            int oldHValue = HScrollBarLevel.Value;
+            int oldVValue = VScrollBarLevel.Value;
 
             computeHScrollMax();
             computeVScrollMax();
 
-            computeScrollPosition(oldZoom, _iZoom, value, value2);
+            computeScrollPosition(oldZoom, _iZoom, oldHValue, oldVValue);
         }
 
         private void zoomOut()
@@ -760,13 +760,13 @@ namespace GFXEditor
             // Halving 2, 4 or 8 stays an exact integer, so the zoom remains a power of two.
             _iZoom = (int)(_iZoom * 0.5f);
 
-            int value = HScrollBarLevel.Value;
-            int value2 = VScrollBarLevel.Value;
+            int oldHValue = HScrollBarLevel.Value;
+            int oldVValue = VScrollBarLevel.Value;
 
             computeHScrollMax();
             computeVScrollMax();
 
-            computeScrollPosition(oldZoom, _iZoom, value, value2);
+            computeScrollPosition(oldZoom, _iZoom, oldHValue, oldVValue);
         }
 
         /// <summary>
