@@ -127,7 +127,7 @@ namespace GFXEditor
             // The mouse position comes from the cursor, not from the event arguments, and is
             // truncated to whole texture pixels.
             Vector2 mousePosTexture = getPanelPositionToTexturePosition( //Mouse position on texture
-                new Vector2((float)mousePos.X, (float)mousePos.Y));
+                new Vector2(mousePos.X, mousePos.Y));
 
             switch (_userMode)
             {
@@ -136,8 +136,8 @@ namespace GFXEditor
                     // Before the first press, moving in add mode changes nothing.
                     if (_bSpriteFirstPointAdded)
                     {
-                        _newSprite[1].X = (float)(int)mousePosTexture.X;
-                        _newSprite[1].Y = (float)(int)mousePosTexture.Y;
+                        _newSprite[1].X = (int)mousePosTexture.X;
+                        _newSprite[1].Y = (int)mousePosTexture.Y;
                     }
                     break;
 
@@ -149,7 +149,7 @@ namespace GFXEditor
                         // 14 give Y=14, Height=16, bottom still 30.
                         Rectangle spriteRect = _textureEx.Sprite(_idSpriteSelected);
                         _textureEx.setSpriteTop(_idSpriteSelected, (int)mousePosTexture.Y);
-                        _textureEx.setSpriteHeight(_idSpriteSelected, (int)(spriteRect.Height - (int)mousePosTexture.Y + spriteRect.Y));
+                        _textureEx.setSpriteHeight(_idSpriteSelected, spriteRect.Height - (int)mousePosTexture.Y + spriteRect.Y);
 
                         this.Cursor = Cursors.HSplit;
                     }
@@ -171,7 +171,7 @@ namespace GFXEditor
                         // Same as the top case on the other axis: the right edge stays fixed
                         // because the old Left is read before it changes.
                         _textureEx.setSpriteLeft(_idSpriteSelected, (int)mousePosTexture.X);
-                        _textureEx.setSpriteWidth(_idSpriteSelected, (int)(spriteRect.Width - (int)mousePosTexture.X + spriteRect.Left));
+                        _textureEx.setSpriteWidth(_idSpriteSelected, spriteRect.Width - (int)mousePosTexture.X + spriteRect.Left);
                         this.Cursor = Cursors.VSplit;
                     }
                     break;
@@ -237,16 +237,16 @@ namespace GFXEditor
             {
                 //Conversion
                 Point mousePos = panel.PointToClient(Control.MousePosition); //Mouse position
-                Vector2 mousePosVec = new Vector2((float)mousePos.X, (float)mousePos.Y);
+                Vector2 mousePosVec = new Vector2(mousePos.X, mousePos.Y);
                 // Same conversion as getPanelPositionToTexturePosition: add the scroll offset,
                 // then divide by the zoom.
                 mousePosVec += _textureScrollOffset;
-                mousePosVec /= (float)_zoom;
+                mousePosVec /= _zoom;
 
                 // Both corners start at the press point, so the rectangle has zero size until the
                 // mouse moves.
-                _newSprite[0].X = _newSprite[1].X = (float)(int)mousePosVec.X;
-                _newSprite[0].Y = _newSprite[1].Y = (float)(int)mousePosVec.Y;
+                _newSprite[0].X = _newSprite[1].X = (int)mousePosVec.X;
+                _newSprite[0].Y = _newSprite[1].Y = (int)mousePosVec.Y;
                 _bSpriteFirstPointAdded = true;
             }
 
@@ -255,7 +255,7 @@ namespace GFXEditor
             {
                 Point mousePos = panel.PointToClient(Control.MousePosition); //Mouse position
                 Vector2 mousePosTexture = getPanelPositionToTexturePosition( //Mouse position on texture
-                    new Vector2((float)mousePos.X, (float)mousePos.Y));
+                    new Vector2(mousePos.X, mousePos.Y));
 
                 Rectangle spriteRect = _textureEx.Sprite(_idSpriteSelected);
 
@@ -363,7 +363,7 @@ namespace GFXEditor
                 return;
 
             // Uses the event coordinates rather than the cursor, then truncates to texture pixels.
-            Vector2 panelPosition = getPanelPositionToTexturePosition(new Vector2((float)e.X, (float)e.Y));
+            Vector2 panelPosition = getPanelPositionToTexturePosition(new Vector2(e.X, e.Y));
 
             for (int i = 0; i < _textureEx.SpriteCount; i++)
             {

@@ -80,7 +80,7 @@ namespace GFXEditor
 
             // Halving from 8 gives 4, 2, then 1. The guard above prevents reaching 0, which the
             // coordinate conversions divide by.
-            _zoom = (int)((float)_zoom * 0.5f);
+            _zoom = (int)(_zoom * 0.5f);
 
             this.computeVScrollMax();
             this.computeHScrollMax();
@@ -134,7 +134,7 @@ namespace GFXEditor
             if (_idTexture != -1)
             {
                 _visualisation.displayTexture(_idTexture, _textureRealPosition, new Vector2(0, 0), 0f, //Rotation 0
-                    new Vector2((float)_zoom, (float)_zoom));
+                    new Vector2(_zoom, _zoom));
 
                 for (int i = 0; i < _textureEx.SpriteCount; i++)
                 {
@@ -162,7 +162,7 @@ namespace GFXEditor
                 //Targeting rules
                 Point mousePos = panel.PointToClient(Control.MousePosition); //Mouse position
 
-                Vector2 mousePosAdjust = new Vector2((float)mousePos.X, (float)mousePos.Y);
+                Vector2 mousePosAdjust = new Vector2(mousePos.X, mousePos.Y);
                 // Snaps the crosshair to the top-left of the zoomed texture pixel under the
                 // cursor.
                 mousePosAdjust = getPanelPositionToPixelPosition(mousePosAdjust);
@@ -206,7 +206,7 @@ namespace GFXEditor
                 {
                     // Texture-to-panel conversion, the inverse of
                     // getPanelPositionToTexturePosition without truncation.
-                    outline[i] *= (float)_zoom;
+                    outline[i] *= _zoom;
                     outline[i] -= _textureScrollOffset;
                 }
 
@@ -229,10 +229,10 @@ namespace GFXEditor
             // Zoom 4, scroll 0, panel x 13: 13 / 4 = 3.25, truncated to 3, times 4 gives 12. The
             // line sits on the left edge of texture pixel 3.
             Vector2 vTemp = v + _textureScrollOffset;
-            vTemp /= (float)_zoom;
+            vTemp /= _zoom;
             vTemp.X = (int)vTemp.X;
             vTemp.Y = (int)vTemp.Y;
-            vTemp *= (float)_zoom;
+            vTemp *= _zoom;
             vTemp -= _textureScrollOffset;
             
             return vTemp;
@@ -246,7 +246,7 @@ namespace GFXEditor
             Vector2 vTemp = v;
             vTemp += _textureScrollOffset;
             // Zoom 2, scroll 10, panel x 25: (25 + 10) / 2 = 17.5, truncated to texture pixel 17.
-            vTemp /= (float)_zoom;
+            vTemp /= _zoom;
 
             vTemp.X = (int)vTemp.X;
             vTemp.Y = (int)vTemp.Y;
