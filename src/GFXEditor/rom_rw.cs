@@ -608,11 +608,11 @@ namespace GFXeditor
         private static byte[] CreateHeader()
         {
             byte[] data = new byte[Project.ROM_HEADER_SIZE];
-            UInt16 ROM_Size_8MB = (UInt16)(Project.ROM_SIZE_NO_HEADER / 0x2000);
+            UInt16 ROM_Size_8KB = (UInt16)(Project.ROM_SIZE_NO_HEADER / 0x2000);
             // This is 0x3C minus four times the byte at 0xffd8. For example, a value of 3 gives
             // 0x30. Values above 15 go below zero and wrap when cast to byte.
             byte SRAM_Size_2KB = (byte)(0x3C - (data_rw.read_data_byte(Project.ROM, 0x0ffd8) * 0x04));
-            data_rw.write_data_word(data, 0x00, ROM_Size_8MB);
+            data_rw.write_data_word(data, 0x00, ROM_Size_8KB);
             data[0x02] = SRAM_Size_2KB;
             data[0x08] = 0xaa;
             data[0x09] = 0xbb;
